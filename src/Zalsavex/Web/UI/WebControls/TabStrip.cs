@@ -352,11 +352,11 @@ namespace Zalsavex.Web.UI.WebControls
 
         /// <summary>
         /// Child controls are built again here because tab items may be added after OnInit has
-        /// already built them.
+        /// already built them, and SelectedIndex may have been read back since.
         /// </summary>
         private void Page_Load(object sender, EventArgs e)
         {
-            EnsureChildControls();
+            RecreateChildControls();
         }
 
         #region private methods
@@ -450,7 +450,11 @@ namespace Zalsavex.Web.UI.WebControls
         {
             /// do nothing if no tabs are defined
             Controls.Clear();
-            // With no tabs, nothing is built, and headerItemRow and loadState stay null.
+            // The hidden field carries the index chosen in the browser back to the server on
+            // postback; LoadViewState reads it by UniqueID. It exists even with no tabs.
+            loadState = new HtmlInputHidden();
+            Controls.Add(loadState);
+            // With no tabs, nothing else is built, and headerItemRow stays null.
             if(Tabs.Count < 1)
                 return;
             /// selected index cannot exceed the bounds
@@ -484,11 +488,7 @@ namespace Zalsavex.Web.UI.WebControls
             contentTable.Rows.Add(contentRow);
 
             CreateHeaderTables();
-            // The hidden field carries the index chosen in the browser back to the server on
-            // postback; LoadViewState reads it by UniqueID.
             Controls.Add(contentTable);
-            loadState = new HtmlInputHidden();
-            Controls.Add(loadState);
         }
 
         /// <summary>
