@@ -1046,9 +1046,8 @@ namespace Zalsavex.Web.UI.WebControls
         #region Protected
 
         /// <summary>
-        /// The text box shows the server's current date in Format on every rebuild, so SelectedDate
-        /// set before this call is overwritten in the text box, while the hidden field keeps its
-        /// value.
+        /// The text box and the hidden field keep what SelectedDate wrote into them, so a rebuild
+        /// shows the date that SelectedDate returns.
         /// </summary>
         protected override void CreateChildControls()
         {
@@ -1060,7 +1059,6 @@ namespace Zalsavex.Web.UI.WebControls
             containerRow = new TableRow();
 
             cell = new TableCell();
-            if(!DesignMode) dateTextBox.Text = Formating(DateTime.Now, Format);
             cell.Controls.Add(dateTextBox);
 
             containerRow.Cells.Add(cell);
@@ -1071,9 +1069,8 @@ namespace Zalsavex.Web.UI.WebControls
             imageLabel.Controls.Add(calendarImage);
 
             cell = new TableCell();
-            // At run time CreateCalendar is called here and again below; the panel added to this
-            // cell is the first instance, and the second call replaces the fields with new
-            // controls added to this control's collection.
+            // At run time CreateCalendar sets calendarPanel, monthImage and the other fields whose
+            // ClientIDs are sent to the client script; the pop-up goes into this cell.
             if (!DesignMode)
             {
                 CreateCalendar();
@@ -1087,10 +1084,6 @@ namespace Zalsavex.Web.UI.WebControls
             containerTable.Rows.Add(containerRow);
 
             this.Controls.Add(containerTable);
-
-            // This second call sets calendarPanel, monthImage and the other fields whose ClientIDs
-            // are sent to the client script.
-            if(!DesignMode) CreateCalendar();
 
             // The hidden field is added last; SelectedDate reads and writes its value.
             this.Controls.Add(dateHiddenField);
