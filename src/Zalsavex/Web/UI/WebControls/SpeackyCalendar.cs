@@ -672,10 +672,9 @@ namespace Zalsavex.Web.UI.WebControls
             // day inclusive; for February 2024, 29 + 1 = 30.
             DaySpan = (new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).AddMonths(1).AddDays(-1).Day + 1;
             int WeekIndex;
-            // WeekIndex starts as the number of free cells left in the first row; when the month
-            // starts on Sunday 7 becomes -1 so the first row is treated as empty.
-            WeekIndex = (7 - (int)(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).DayOfWeek) ;
-            WeekIndex=WeekIndex==7 ? -1 :WeekIndex;
+            // WeekIndex starts one below the first day's DayOfWeek, so the first row closes after
+            // its 7 - DayOfWeek days; a month starting on Sunday starts at -1 and fills the row.
+            WeekIndex = (int)(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).DayOfWeek - 1;
 
             #region Days cells
             for (int I = 1; I < DaySpan; I++)
@@ -690,10 +689,9 @@ namespace Zalsavex.Web.UI.WebControls
                     if (ShowWeekNumber)
                     {
                         C = new TableCell();
-                        // The new row starts with day I, but the week number is taken from day I +
-                        // 1; on the last day of a month that date does not exist and the
-                        // constructor throws.
-                        C.Text = (GetWeekNumber(new DateTime(DateTime.Now.Year, DateTime.Now.Month, I + 1))).ToString();
+                        // The new row starts with Sunday I; the week number is taken from the
+                        // Monday after it, which may fall in the next month.
+                        C.Text = (GetWeekNumber(new DateTime(DateTime.Now.Year, DateTime.Now.Month, I).AddDays(1))).ToString();
                         C.HorizontalAlign = HorizontalAlign.Right;
                         if (!DesignMode) C.ControlStyle.CopyFrom(DayStyle);
                         R.Cells.Add(C);

@@ -14,7 +14,7 @@ namespace Zalsavex.Web.UI.WebControls
     /// Represents a tab strip with various tab items
     /// </summary>
     [ToolboxData("<{0}:TabStrip runat=server Width=100 Height=100></{0}:TabStrip>"),
-    Designer(typeof(TabStripDesgner)), ParseChildren(true), PersistChildren(false)]
+    Designer(typeof(TabStripDesgner)), Editor(typeof(TabEditor), typeof(ComponentEditor)), ParseChildren(true), PersistChildren(false)]
     public class TabStrip : JavaScriptCompositeControl
     {
         #region controls
@@ -72,6 +72,7 @@ namespace Zalsavex.Web.UI.WebControls
         [Browsable(false),
         DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         TemplateContainer(typeof(TabStrip)),
+        Editor(typeof(TabItemCollectionEditor), typeof(System.Drawing.Design.UITypeEditor)),
         PersistenceModeAttribute(PersistenceMode.InnerProperty)]
         public TabItemCollection Tabs
         {
