@@ -16,6 +16,8 @@ mkdir -p "$site/bin"
 cp "$top/src/bin/Release/net48/Zalsavex.WebControls.dll" "$site/bin/"
 
 run=$(mktemp -d)
+# nginx started as root buffers large request bodies as nobody, in folders under this one.
+chmod 755 "$run"
 mkdir -p "$run/logs"
 cat > "$run/nginx.conf" <<CONF
 daemon off;

@@ -29,9 +29,11 @@ async function open(context, url) {
   return page;
 }
 
-// Clicks something that posts the form back and waits for the new page.
+// Clicks something that posts the form back and waits for the new page, which must answer 200.
 async function postBack(page, selector) {
-  await Promise.all([page.waitForNavigation(), page.click(selector)]);
+  const [response] = await Promise.all([page.waitForNavigation(), page.click(selector)]);
+  if (response.status() !== 200)
+    throw new Error('the postback answered ' + response.status());
 }
 
 module.exports = { EXAMPLE_URL, PAGES_URL, launch, open, postBack };

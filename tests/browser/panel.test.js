@@ -27,7 +27,8 @@ test('the image collapses and expands the panel, and a collapse survives a postb
   assert.match(await page.textContent('#Result'), /Collapsed=False/);
 });
 
-test('a panel collapsed on the server expands first, with its own images and client functions', async () => {
+test('a panel collapsed on the server expands first, with its own images and client functions, '
+  + 'and a form larger than 16 KB posts back', async () => {
   const page = await open(context, PAGES_URL + 'Panel.aspx');
   assert.ok(!(await page.isVisible('text=Panel content')));
   assert.match(await page.$eval('#Panel img', (image) => image.src), /\/max\.gif$/);
@@ -36,6 +37,8 @@ test('a panel collapsed on the server expands first, with its own images and cli
   assert.match(await page.$eval('#Panel img', (image) => image.src), /\/min\.gif$/);
   await page.click('#Panel img');
   assert.deepStrictEqual(await page.evaluate(() => panelEvents), ['expanded Panel', 'collapsed Panel']);
+  const posted = page.waitForRequest((request) => request.method() === 'POST');
   await postBack(page, '#Submit');
+  assert.ok((await posted).postData().length > 16 * 1024);
   assert.strictEqual(await page.textContent('#Result'), 'True');
 });

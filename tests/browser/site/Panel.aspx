@@ -16,6 +16,8 @@
             ClientSideOnCollapsed="panelCollapsed" ClientSideOnExpanded="panelExpanded">
             <ContentTemplate>Panel content</ContentTemplate>
         </zx:CollapsablePanel>
+        <%-- A form larger than nginx's 16 KB in-memory request body buffer. --%>
+        <input type="hidden" name="Filler" value="<%= new string('x', 20000) %>" />
         <asp:Button ID="Submit" runat="server" Text="Submit" />
         <asp:Label ID="Result" runat="server" Text='<%# Panel.Collapsed %>' />
     </form>
