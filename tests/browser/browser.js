@@ -18,7 +18,7 @@ async function launch() {
   });
 }
 
-// Opens a page and fails on a server error or a script error.
+// Opens a page and fails on a server error; script errors are kept in page.errors for the test to check.
 async function open(context, url) {
   const page = await context.newPage();
   page.errors = [];
