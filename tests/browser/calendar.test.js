@@ -35,9 +35,9 @@ test('a day picked in another month shows in the Format and the server reads it 
   assert.strictEqual(await textBox(page), '15 ' + months[next.getMonth()] + ' ' + next.getFullYear());
 });
 
-test('a date set in Page_Load shows in Spanish, with day names and week numbers, and the lists pick month and year', async () => {
+test('a date set in Page_Load shows in Spanish in a Format with backslashes, with day names and week numbers, and the lists pick month and year', async () => {
   const page = await open(context, PAGES_URL + 'Calendar.aspx');
-  assert.strictEqual(await textBox(page), 'Jueves 29 Febrero 2024');
+  assert.strictEqual(await textBox(page), 'Jueves 29\\02\\2024');
   await openPopUp(page);
   assert.strictEqual(await header(page), 'Febrero 2024');
   const grid = await page.evaluate(() => Array.from(document.getElementById(Calendar_.Content).querySelectorAll('tr'),
@@ -54,7 +54,7 @@ test('a date set in Page_Load shows in Spanish, with day names and week numbers,
   assert.ok(await popUpShown(page));
   assert.ok(!(await page.isVisible('#' + await page.evaluate(() => Calendar_.SelectYear_))));
   await clickIn(page, 'Content', '3');
-  assert.strictEqual(await textBox(page), 'Lunes 03 Marzo 2025');
+  assert.strictEqual(await textBox(page), 'Lunes 03\\03\\2025');
   await postBack(page, '#Submit');
   assert.strictEqual(await page.textContent('#Result'), '03/03/2025');
 });

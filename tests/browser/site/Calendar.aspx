@@ -5,7 +5,7 @@
 <head runat="server"><title>SpeackyCalendar cases</title></head>
 <body>
     <form id="form1" runat="server">
-        <zx:SpeackyCalendar ID="Calendar" runat="server" ShowWeekNumber="true" Format="dddd dd mmmm yyyy" Width="200px" />
+        <zx:SpeackyCalendar ID="Calendar" runat="server" ShowWeekNumber="true" Format="dddd dd\mm\yyyy" Width="200px" />
         <asp:Button ID="Submit" runat="server" Text="Submit" />
         <asp:Label ID="Result" runat="server" Text='<%# Calendar.SelectedDate.ToString("dd/MM/yyyy") %>' />
     </form>

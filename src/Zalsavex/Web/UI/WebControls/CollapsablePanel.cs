@@ -469,9 +469,9 @@ namespace Zalsavex.Web.UI.WebControls
             // block.
             ScriptBlock block = new ScriptBlock(GetType().FullName + UniqueID + "_AddEvents");
             if (!string.IsNullOrEmpty(ClientSideOnExpanded))
-                block.AddFormatSentece("{0}.OnExpanded = '{1}';", JavaScriptInstance, ClientSideOnExpanded);
+                block.AddFormatSentece("{0}.OnExpanded = '{1}';", JavaScriptInstance, HttpUtility.JavaScriptStringEncode(ClientSideOnExpanded));
             if (!string.IsNullOrEmpty(ClientSideOnCollapsed))
-                block.AddFormatSentece("{0}.OnCollapsed = '{1}';", JavaScriptInstance, ClientSideOnCollapsed);
+                block.AddFormatSentece("{0}.OnCollapsed = '{1}';", JavaScriptInstance, HttpUtility.JavaScriptStringEncode(ClientSideOnCollapsed));
             blocks.Add(block);
         }
 

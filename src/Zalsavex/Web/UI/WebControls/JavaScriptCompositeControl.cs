@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using System.ComponentModel.Design;
 using JavaScriptManager;
+using System.Web;
 using System.Web.UI;
 
 namespace Zalsavex.Web.UI.WebControls
@@ -135,15 +136,15 @@ namespace Zalsavex.Web.UI.WebControls
             {
                 ScriptBlock block = new ScriptBlock(GetType().FullName + "_instace_" + UniqueID);
                 // E.g. var chk1_ = new CheckBoxThreeStateCS("chk1"); then one assignment per
-                // property, such as chk1_.State = 1;. String values are wrapped in double quotes
-                // as-is.
+                // property, such as chk1_.State = 1;. String values are escaped for a JavaScript
+                // string and wrapped in double quotes.
                 block.AddFormatSentece("var {0}{2} = new {1}(\"{0}\");", this.ClientID, ScriptClassName,CLIENT_ISTANCE_INDENTIFIER);
 
                 for (int i = 0; i < ClientProperties.Count; i++)
                 {
                     block.AddFormatSentece("{0}{3}.{1} = {2};",
                         ClientID, ClientProperties[i].Name,
-                        ClientProperties[i].IsString ? string.Format("\"{0}\"", ClientProperties[i].Value) : ClientProperties[i].Value,
+                        ClientProperties[i].IsString ? HttpUtility.JavaScriptStringEncode(Convert.ToString(ClientProperties[i].Value), true) : ClientProperties[i].Value,
                         CLIENT_ISTANCE_INDENTIFIER);
                 }
 

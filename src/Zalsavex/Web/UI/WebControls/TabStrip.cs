@@ -641,7 +641,7 @@ namespace Zalsavex.Web.UI.WebControls
         {
             JavaScriptManager.ScriptBlock start = new JavaScriptManager.ScriptBlock(this.UniqueID + "_start");
             if(!string.IsNullOrEmpty(ClientSideOnSelectedIndexChange))
-                start.AddFormatSentece("{0}.OnSelectedIndexChange = '{1}';", JavaScriptInstance, ClientSideOnSelectedIndexChange);
+                start.AddFormatSentece("{0}.OnSelectedIndexChange = '{1}';", JavaScriptInstance, HttpUtility.JavaScriptStringEncode(ClientSideOnSelectedIndexChange));
             start.AddFormatSentece(JavaScriptInstance + ".Start();");
             blocks.Add(start);
         }        
