@@ -144,11 +144,13 @@ namespace Zalsavex.Web.UI.WebControls
             try
             {
                 // The posted value is read straight from the request because child controls are
-                // rebuilt before post data is loaded. A missing or unparsable value leaves the
-                // view-state value in place.
+                // rebuilt before post data is loaded. A missing, unparsable or unknown value
+                // leaves the view-state value in place.
                 if (this.Page.Request != null && this.Page.Request.Form[checkHiddenState.UniqueID] != null)
                 {
-                    this.CheckState = (CheckState)int.Parse(this.Page.Request.Form[checkHiddenState.UniqueID]);
+                    int state = int.Parse(this.Page.Request.Form[checkHiddenState.UniqueID]);
+                    if (Enum.IsDefined(typeof(CheckState), state))
+                        this.CheckState = (CheckState)state;
                 }
 
             }
@@ -231,7 +233,10 @@ namespace Zalsavex.Web.UI.WebControls
                 block.AddFormatSentece("checkBTS_DownImages[2] = '{0}';", downImages[2]);
             }
 
-            block.Register(this.ClientScript,this.GetType());
+            // The arrays are page-wide and only the handlers of enabled boxes read them, so a
+            // disabled box must not take the block's key before an enabled one registers it.
+            if (this.Enabled)
+                block.Register(this.ClientScript,this.GetType());
             #endregion
 
             // The base call comes last so the image arrays are registered before the client
