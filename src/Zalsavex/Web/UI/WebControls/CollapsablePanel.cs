@@ -310,7 +310,12 @@ namespace Zalsavex.Web.UI.WebControls
             // At design time the template is not instantiated, so the designer shows an empty
             // content panel.
             if (!DesignMode && contentPanel != null && ContentTemplate != null)
+            {
+                // The panel outlives a rebuild, so the template's controls from the last build go
+                // first.
+                contentPanel.Controls.Clear();
                 ContentTemplate.InstantiateIn(contentPanel);
+            }
         }
 
         #endregion
