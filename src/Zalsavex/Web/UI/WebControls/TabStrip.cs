@@ -367,15 +367,16 @@ namespace Zalsavex.Web.UI.WebControls
         private void CreateHeaderTables()
         {    
             // Each tab copies the strip's border and back colour onto its own panel before Render
-            // clears them on the strip.
+            // clears them on the strip, after setting the parent has built the tab's children
+            // with their default border.
             foreach(TabItem item in Tabs)
             {
+                item.ParentTabStrip = this;
                 item.ContainerPanel.BorderColor = this.BorderColor;
                 item.ContainerPanel.BorderStyle = this.BorderStyle;
                 item.ContainerPanel.BorderWidth = this.BorderWidth;
                 item.ContainerPanel.BackColor = this.BackColor;
 
-                item.ParentTabStrip = this;
                 TableCell cell = new TableCell();
                 Panel p = new Panel();
                 p.Style.Add("cursor", "default");
