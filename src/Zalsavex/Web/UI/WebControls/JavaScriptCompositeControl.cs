@@ -5,6 +5,7 @@ using System.ComponentModel.Design;
 using JavaScriptManager;
 using System.Web;
 using System.Web.UI;
+using Page = System.Web.UI.Page;
 
 namespace Zalsavex.Web.UI.WebControls
 {
