@@ -341,7 +341,7 @@ namespace Zalsavex.Web.UI.WebControls
                     default:
                         // A fixed width gets 10 extra units on the outer table, for example 300px
                         // becomes 310; the fraction is truncated and the unit becomes pixels.
-                        principalTable.Width = (Unit)((int)(base.Width.Value + 10));
+                        principalTable.Width = (int)(base.Width.Value + 10);
                         break;
                 }
             }
@@ -437,8 +437,7 @@ namespace Zalsavex.Web.UI.WebControls
                 contentRow.Style["display"] = "block";
 
             // Unlike CreateHeaderTable, an empty URL here also falls back to the built-in image.
-            string imageUrl = (Collapsed) ? ((string.IsNullOrEmpty(MaximizeImageUrl)) ? GetUrl("plus.gif") : MaximizeImageUrl) : ((string.IsNullOrEmpty(MinimizeImageUrl)) ? GetUrl("minus.gif") : MinimizeImageUrl);
-            collapseImage.ImageUrl = imageUrl;
+            collapseImage.ImageUrl = (Collapsed) ? ((string.IsNullOrEmpty(MaximizeImageUrl)) ? GetUrl("plus.gif") : MaximizeImageUrl) : ((string.IsNullOrEmpty(MinimizeImageUrl)) ? GetUrl("minus.gif") : MinimizeImageUrl);
             // Lowercase so the value matches JavaScript literals and parses back with bool.Parse.
             stateHiddenField.Value = Collapsed.ToString().ToLower();
         }
@@ -493,12 +492,7 @@ namespace Zalsavex.Web.UI.WebControls
         {
             // Collapsed is stored both in the base view state and as the second slot;
             // LoadViewState reads only the first slot.
-            object[] state =
-                {
-                    base.SaveViewState(), 
-                    Collapsed
-                };
-            return state;
+            return new object[] { base.SaveViewState(), Collapsed };
         }
 
         /// <summary>

@@ -667,14 +667,12 @@ namespace Zalsavex.Web.UI.WebControls
             T.Rows.Add(R);
             #endregion
 
-            int DaySpan;
             // DaySpan is the last day of the month plus one, so the loop below runs 1 to the last
             // day inclusive; for February 2024, 29 + 1 = 30.
-            DaySpan = (new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).AddMonths(1).AddDays(-1).Day + 1;
-            int WeekIndex;
+            int DaySpan = (new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).AddMonths(1).AddDays(-1).Day + 1;
             // WeekIndex starts one below the first day's DayOfWeek, so the first row closes after
             // its 7 - DayOfWeek days; a month starting on Sunday starts at -1 and fills the row.
-            WeekIndex = (int)(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).DayOfWeek - 1;
+            int WeekIndex = (int)(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).DayOfWeek - 1;
 
             #region Days cells
             for (int I = 1; I < DaySpan; I++)
@@ -729,7 +727,6 @@ namespace Zalsavex.Web.UI.WebControls
         TableCell GetNewHeaderCell()
         {
             TableCell C = new TableCell();
-            C = new TableCell();
             C.Style.Add(HtmlTextWriterStyle.Padding, "2px");
             C.Wrap = false;
             return C;
@@ -755,7 +752,6 @@ namespace Zalsavex.Web.UI.WebControls
         void CreateHeadCell()
         {
             headerCell = GetNewHeaderCell();
-            captionPanel = new Panel();
             captionPanel = GetNewChildPanel();
 
             spanLeftPanel = GetNewChildPanel();
@@ -1192,8 +1188,7 @@ namespace Zalsavex.Web.UI.WebControls
 
             properties.Add(new ClientProperty("HiddenDate", dateHiddenField.ClientID));
 
-            string Temp;
-            Temp = string.Empty;
+            string Temp = string.Empty;
             // Builds a JavaScript array literal such as "Enero","Febrero",...; the trailing comma
             // is removed, which needs at least one name, and names must not contain quotes.
             for (int I = 0; I < MonthNames.Length; I++)

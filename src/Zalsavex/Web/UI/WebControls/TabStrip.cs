@@ -87,9 +87,8 @@ namespace Zalsavex.Web.UI.WebControls
         {
             get
             {
-                int defaultValue = -1;
                 if(this.ViewState["SelectedIndex"] == null)
-                    return defaultValue;
+                    return -1;
                 return (int)this.ViewState["SelectedIndex"];
             }
 
@@ -127,7 +126,7 @@ namespace Zalsavex.Web.UI.WebControls
                     for(int i = 0; i < Tabs.Count; i++)
                     {
                         if(Tabs[i].ContainerPanel != null)
-                            Tabs[i].ContainerPanel.Width = !(value.IsEmpty || value.Type != UnitType.Percentage) ? new Unit("100%") : value;
+                            Tabs[i].ContainerPanel.Width = !value.IsEmpty && value.Type == UnitType.Percentage ? new Unit("100%") : value;
                     }
                 }
                 // The outer panel always receives the raw width, whatever its unit.
@@ -464,7 +463,7 @@ namespace Zalsavex.Web.UI.WebControls
                 throw new System.Exception("Invalid argument index for property SelectedIndex.");
             // Defaults to the first tab only when SelectedIndex has never been stored; an
             // explicitly stored value is kept.
-            if(!(ViewState["SelectedIndex"] != null || Tabs.Count <= 0))
+            if(ViewState["SelectedIndex"] == null && Tabs.Count > 0)
                 SelectedIndex = 0;
             containerPanel.BorderStyle = BorderStyle.None;
             containerPanel.BorderWidth = 0;
@@ -505,7 +504,7 @@ namespace Zalsavex.Web.UI.WebControls
             base.OnInit(e);
             // A negative SelectedIndex is forced to 0 whenever tabs exist, so one tab is always
             // shown at first.
-            if(!(Tabs.Count <= 0 || SelectedIndex >= 0))
+            if(Tabs.Count > 0 && SelectedIndex < 0)
                 SelectedIndex = 0;
         }
         #endregion
@@ -542,7 +541,7 @@ namespace Zalsavex.Web.UI.WebControls
         {
             // The slot order is fixed: 0-2 normal, 3-5 selected, 6-8 mouse-over, each as left,
             // centre, right.
-            string[] results = new string[9] {     
+            return new string[] {
                 GetUrl("left.png"),
                 GetUrl("center.jpg"),
                 GetUrl("right.png"),
@@ -553,7 +552,6 @@ namespace Zalsavex.Web.UI.WebControls
                 GetUrl("centerOver.png"),
                 GetUrl("rightOver.png")
             };
-            return results;
         }
         #endregion
         #region internal methods
@@ -673,8 +671,7 @@ namespace Zalsavex.Web.UI.WebControls
                 tabEditor.EditComponent((TabStrip)Context.Instance);
             }
             catch {}
-            CollectionEditorForm form = new CollectionEditorForm(this);
-            return form;
+            return new CollectionEditorForm(this);
         }
 
         private class CollectionEditorForm : CollectionForm
