@@ -21,7 +21,7 @@ namespace Zalsavex.Web.UI.WebControls
 
         #endregion
 
-        private List<string> UrlScipts = new List<string>();
+        private List<string> UrlScripts = new List<string>();
         private List<ScriptBlock> startUpScripts = new List<ScriptBlock>();
 
         private ClientPropertyCollection ClientProperties = new ClientPropertyCollection();
@@ -98,8 +98,8 @@ namespace Zalsavex.Web.UI.WebControls
 
             // The abstract overload only fills the list; the array overload then registers what
             // was added.
-            RegisterScripts(UrlScipts);
-            RegisterScripts(UrlScipts.ToArray());
+            RegisterScripts(UrlScripts);
+            RegisterScripts(UrlScripts.ToArray());
 
             // Subclasses must add their properties before SetClientProperties turns them into
             // script.

@@ -20,10 +20,10 @@ namespace Zalsavex.Web.UI.WebControls
     {
         #region Controls
 
-        string[] spanishMontNames = new string[] { "Enero", "Febrero", "Marzo", "Abril", "Mayo", "Junio", "Julio", "Agosto", "Septiembre", "Octubre", "Noviembre", "Diciembre" };
-        string[] englishMontNames = new string[] { "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
+        string[] spanishMonthNames = new string[] { "Enero", "Febrero", "Marzo", "Abril", "Mayo", "Junio", "Julio", "Agosto", "Septiembre", "Octubre", "Noviembre", "Diciembre" };
+        string[] englishMonthNames = new string[] { "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
         string[] spanishDayNames = new string[] { "Domingo", "Lunes", "Martes", "Miercoles", "Jueves", "Viernes", "Sabado" };
-        string[] engilshDayNames = new string[] { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" };
+        string[] englishDayNames = new string[] { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" };
         string[] weekWord = new string[] { "Sem", "Wee" };
 
         Panel calendarPanel = new Panel();
@@ -62,7 +62,7 @@ namespace Zalsavex.Web.UI.WebControls
         Panel selectMonthPanel;
         Panel selectYearPanel;
 
-        Label cleatLabel;
+        Label clearLabel;
 
         Table containerTable;
         TableRow containerRow;
@@ -106,11 +106,11 @@ namespace Zalsavex.Web.UI.WebControls
                 // The visible text follows the user Format, for example "dddd dd mmmm" gives
                 // "Sabado 24 Septiembre" in Spanish; only the hidden field is meant to be read
                 // back.
-                dateTextBox.Text = Formating(value, Format);
-                // The hidden field is written with the "dd/mm/yyyy" pattern of Formating, where
+                dateTextBox.Text = Formatting(value, Format);
+                // The hidden field is written with the "dd/mm/yyyy" pattern of Formatting, where
                 // "mm" is the month number, so the getter can split it back into day, month and
                 // year regardless of the display Format.
-                dateHiddenField.Value = Formating(value, "dd/mm/yyyy");
+                dateHiddenField.Value = Formatting(value, "dd/mm/yyyy");
             }
         }
 
@@ -258,7 +258,7 @@ namespace Zalsavex.Web.UI.WebControls
         {
             get
             {
-                return Lang == CalendarLang.Spanish ? spanishDayNames : engilshDayNames;
+                return Lang == CalendarLang.Spanish ? spanishDayNames : englishDayNames;
             }
         }
         #endregion
@@ -356,7 +356,7 @@ namespace Zalsavex.Web.UI.WebControls
         {
             get
             {
-                return Lang == CalendarLang.Spanish ? spanishMontNames : englishMontNames;
+                return Lang == CalendarLang.Spanish ? spanishMonthNames : englishMonthNames;
             }
         }
         #endregion
@@ -590,7 +590,7 @@ namespace Zalsavex.Web.UI.WebControls
         /// Builds the month grid for the current month of the server clock (DateTime.Now), not for
         /// SelectedDate; it is only added to the page in design mode.
         /// </summary>
-        Table ContructDaysTable()
+        Table ConstructDaysTable()
         {
             Table T = new Table();
             T.BorderStyle = BorderStyle.None;
@@ -895,7 +895,7 @@ namespace Zalsavex.Web.UI.WebControls
             calendarCell.Style.Add(HtmlTextWriterStyle.Padding, "5px");
 
             calendarCell.BackColor = BackColor;
-            if (DesignMode) contentPanel.Controls.Add(ContructDaysTable());
+            if (DesignMode) contentPanel.Controls.Add(ConstructDaysTable());
             calendarCell.Controls.Add(contentPanel);
             calendarRow.Cells.Add(calendarCell);
             calendarTable.Rows.Add(calendarRow);
@@ -905,13 +905,13 @@ namespace Zalsavex.Web.UI.WebControls
             calendarCell = new TableCell();
             calendarCell.HorizontalAlign = HorizontalAlign.Center;
 
-            cleatLabel = new Label();
-            cleatLabel.Text = ClearDateText;
-            cleatLabel.Style.Add(HtmlTextWriterStyle.Cursor, "hand");
+            clearLabel = new Label();
+            clearLabel.Text = ClearDateText;
+            clearLabel.Style.Add(HtmlTextWriterStyle.Cursor, "hand");
  
             calendarCell.ControlStyle.CopyFrom(ClearDateStyle);
             calendarCell.Style.Add(HtmlTextWriterStyle.Padding, "5px");
-            calendarCell.Controls.Add(cleatLabel);
+            calendarCell.Controls.Add(clearLabel);
             calendarRow.Cells.Add(calendarCell);
 
             calendarTable.Rows.Add(calendarRow);
@@ -966,7 +966,7 @@ namespace Zalsavex.Web.UI.WebControls
         /// Pads single-digit values to two characters, for example 9 gives "09" and 24 stays "24";
         /// negative one-digit values are not involved since callers pass date parts only.
         /// </summary>
-        string Zf(int value)
+        string ZeroFill(int value)
         {
             if (value.ToString().Length == 1) return "0" + value;
             else return value.ToString();
@@ -977,7 +977,7 @@ namespace Zalsavex.Web.UI.WebControls
         /// "ddd" before "dd". Reversing the order would turn "mmmm" into two month numbers, for
         /// example "0909".
         /// </summary>
-        string Formating(DateTime date, string format)
+        string Formatting(DateTime date, string format)
         {
             string F = format;
 
@@ -987,15 +987,15 @@ namespace Zalsavex.Web.UI.WebControls
             F = F.Replace("yyyy", date.Year.ToString());
             F = F.Replace("mmmm", MonthNames[date.Month - 1]);
             F = F.Replace("mmm", MonthNames[date.Month - 1].Substring(0, 3));
-            F = F.Replace("mm", Zf(date.Month));
+            F = F.Replace("mm", ZeroFill(date.Month));
             F = F.Replace("dddd", DayNames[(int)date.DayOfWeek]);
             F = F.Replace("ddd", DayNames[(int)date.DayOfWeek].Substring(0, 3));
-            F = F.Replace("dd", Zf(date.Day));
+            F = F.Replace("dd", ZeroFill(date.Day));
             // Hours use a 12-hour clock where 0 and 12 both show as 12, for example 13:05 gives
             // "01" and 00:30 gives "12".
-            F = F.Replace("hh", Zf(date.Hour % 12 > 0 ? date.Hour % 12 : 12));
-            F = F.Replace("nn", Zf(date.Minute));
-            F = F.Replace("ss", Zf(date.Second));
+            F = F.Replace("hh", ZeroFill(date.Hour % 12 > 0 ? date.Hour % 12 : 12));
+            F = F.Replace("nn", ZeroFill(date.Minute));
+            F = F.Replace("ss", ZeroFill(date.Second));
             // "a/p" becomes "am" before noon and "pm" from 12:00 on.
             F = F.Replace("a/p", date.Hour < 12 ? "am" : "pm");
 
@@ -1135,7 +1135,7 @@ namespace Zalsavex.Web.UI.WebControls
             closeImage.Attributes.Add("onclick", JavaScriptInstance + ".Hide();");
 
             clearImage.Attributes.Add("onclick", JavaScriptInstance + ".ClearDate();");
-            cleatLabel.Attributes.Add("onclick", JavaScriptInstance + ".ClearDate();");
+            clearLabel.Attributes.Add("onclick", JavaScriptInstance + ".ClearDate();");
 
             // Focus or any key opens the pop-up and keyboard entry and paste are blocked, so the
             // date changes only through the calendar.

@@ -28,28 +28,28 @@ CalendarCS.prototype.GetDate = function()
     return new Date(parseInt(parts[2], 10), parseInt(parts[1], 10) - 1, parseInt(parts[0], 10));
 };
 
-// The tokens of the server's Formating, longest first, names by the calendar's language.
-CalendarCS.prototype.Formating = function(date, format)
+// The tokens of the server's Formatting, longest first, names by the calendar's language.
+CalendarCS.prototype.Formatting = function(date, format)
 {
     var hour = date.getHours() % 12 > 0 ? date.getHours() % 12 : 12;
     var tokens = [
         ['yyyy', date.getFullYear()],
         ['mmmm', this.MonthNames[date.getMonth()]],
         ['mmm', this.MonthNames[date.getMonth()].substr(0, 3)],
-        ['mm', Zf(date.getMonth() + 1)],
+        ['mm', ZeroFill(date.getMonth() + 1)],
         ['dddd', this.DayNames[date.getDay()]],
         ['ddd', this.DayNames[date.getDay()].substr(0, 3)],
-        ['dd', Zf(date.getDate())],
-        ['hh', Zf(hour)],
-        ['nn', Zf(date.getMinutes())],
-        ['ss', Zf(date.getSeconds())],
+        ['dd', ZeroFill(date.getDate())],
+        ['hh', ZeroFill(hour)],
+        ['nn', ZeroFill(date.getMinutes())],
+        ['ss', ZeroFill(date.getSeconds())],
         ['a/p', date.getHours() < 12 ? 'am' : 'pm']];
     for (var i = 0; i < tokens.length; i++)
         format = format.split(tokens[i][0]).join(tokens[i][1]);
     return format;
 };
 
-function Zf(value)
+function ZeroFill(value)
 {
     return value < 10 ? '0' + value : '' + value;
 }
@@ -142,8 +142,8 @@ CalendarCS.prototype.Draw = function()
 CalendarCS.prototype.SelectDay = function(day)
 {
     var date = new Date(this.Year, this.Month, day);
-    GetElement(this.TextBox).value = this.Formating(date, this.Format);
-    GetElement(this.HiddenDate).value = this.Formating(date, 'dd/mm/yyyy');
+    GetElement(this.TextBox).value = this.Formatting(date, this.Format);
+    GetElement(this.HiddenDate).value = this.Formatting(date, 'dd/mm/yyyy');
     this.Hide();
 };
 
