@@ -554,7 +554,7 @@ namespace Zalsavex.Web.UI.WebControls
             };
         }
         #endregion
-        #region internal methods
+        #region view state and rendering
         protected override object SaveViewState()
         {
             // The current index is copied into the hidden field so that the rendered page starts
