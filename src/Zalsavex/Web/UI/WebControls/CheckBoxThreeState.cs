@@ -231,12 +231,11 @@ namespace Zalsavex.Web.UI.WebControls
                 block.AddFormatSentece("checkBTS_DownImages[0] = '{0}';", downImages[0]);
                 block.AddFormatSentece("checkBTS_DownImages[1] = '{0}';", downImages[1]);
                 block.AddFormatSentece("checkBTS_DownImages[2] = '{0}';", downImages[2]);
-            }
 
-            // The arrays are page-wide and only the handlers of enabled boxes read them, so a
-            // disabled box must not take the block's key before an enabled one registers it.
-            if (this.Enabled)
+                // The arrays are page-wide and only the handlers of enabled boxes read them, so a
+                // disabled box must not take the block's key before an enabled one registers it.
                 block.Register(this.ClientScript,this.GetType());
+            }
             #endregion
 
             // The base call comes last so the image arrays are registered before the client
